@@ -1,0 +1,32 @@
+/*
+ * Keeps the Text component on this object showing the current score by subscribing to the score's
+ * change event while enabled and unsubscribing when disabled.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Score : MonoBehaviour
+{
+    Text scoreText;
+
+    void Awake()
+    {
+        var go = this.transform;
+        scoreText = go.GetComponent<Text>();
+
+    }
+
+    void HandleScore(int score)
+    {
+        scoreText.text = score.ToString();
+    }
+
+    void OnEnable()
+    {
+        GameControler.Instance.data.score.OnPropertyChanged += HandleScore;
+    }
+    void OnDisable()
+    {
+        GameControler.Instance.data.score.OnPropertyChanged -= HandleScore;
+    }
+}
