@@ -52,6 +52,7 @@ public static class Example
         bloodFx = Make("BloodEffect");
         cancelPrefab = Make("CancelCanvas");
         Add<CancelCanvas>(cancelPrefab);
+        Add<Text>(cancelPrefab);
         deathPrefab = Make("DeathCanvas");
         Add<DeathCanvas>(deathPrefab, "scoreText", Label("ScoreText", deathPrefab), "maxScoreText", Label("MaxScoreText", deathPrefab), "coinText", Label("CoinText", deathPrefab));
         tipPrefab = Make("TipCanvas");
@@ -104,6 +105,7 @@ public static class Example
         Add<MasterIniter>(spawner, "master", MasterPrefab, "boss", BossPrefab, "range", 10f);
         var canvas = Make("GameCanvas");
         var menu = Make("Menu", canvas);
+        Add<Text>(menu);
         menu.SetActive(false);
         Add<GameCnavas>(canvas, "deathCanvas", deathPrefab, "animObj", menu);
         Add<Blood>(Add<Slider>(Make("Blood", canvas)).gameObject);

@@ -34,6 +34,23 @@ public class GameCnavas : MonoBehaviour
         SceneControl.LoadStart();
     }
 
+    public void Fire()
+    {
+        // 每次点击开一枪：Attack只在收到true时射击
+        GameControler.Instance.data.isAttack.value = true;
+        GameControler.Instance.data.isAttack.value = false;
+    }
+
+    public void ChangeWeapon(int weapon)
+    {
+        // 1手枪，2双枪，3狙击枪；双枪和狙击枪要先在商店购买
+        if ((weapon == 2 && GameControler.Instance.data.doubleGun.value == 0) || (weapon == 3 && GameControler.Instance.data.sniper.value == 0))
+        {
+            return;
+        }
+        GameControler.Instance.data.attackWeapon.value = weapon;
+    }
+
     void BloodHandler(int blood)
     {
         // isGaming keeps this to a single results screen, even if health keeps dropping after it

@@ -1,7 +1,7 @@
 /*
  * Button handlers for the start menu: each one switches scene through SceneControl and then
- * reports the same action name to the Android side through CallAndroid. Quit only reports and does
- * not change scene.
+ * reports the same action name to the Android side through CallAndroid. Quit reports, shows the quit
+ * dialog and does not change scene.
  */
 using UnityEngine;
 
@@ -28,5 +28,6 @@ using UnityEngine.UI;
         {
           
             Singleton<CallAndroid>.GetInstance.CallingAndroid("Quit");
+            Instantiate(quitCanvas);
         }
   }
