@@ -36,14 +36,14 @@ public class GameCnavas : MonoBehaviour
 
     public void Fire()
     {
-        // 每次点击开一枪：Attack只在收到true时射击
+        // One shot a tap: Attack fires on true alone.
         GameControler.Instance.data.isAttack.value = true;
         GameControler.Instance.data.isAttack.value = false;
     }
 
     public void ChangeWeapon(int weapon)
     {
-        // 1手枪，2双枪，3狙击枪；双枪和狙击枪要先在商店购买
+        // 1 the gun, 2 the double gun, 3 the sniper; the last two only once the store has sold them.
         if ((weapon == 2 && GameControler.Instance.data.doubleGun.value == 0) || (weapon == 3 && GameControler.Instance.data.sniper.value == 0))
         {
             return;

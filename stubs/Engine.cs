@@ -194,7 +194,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime;
-        public static float time { get { return (float)Engine.time; } }
     }
 
     public static class Debug
