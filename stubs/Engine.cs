@@ -152,12 +152,8 @@ namespace UnityEngine
             if (method != null) method.Invoke(c, method.GetParameters().Length == 0 ? null : args);
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            Step(owner, routine);
-        }
-
-        static void Step(MonoBehaviour owner, IEnumerator routine)
+        /// <summary>Runs the coroutine to its next yield and keeps it until that wait is over.</summary>
+        internal static void Step(MonoBehaviour owner, IEnumerator routine)
         {
             if (!routine.MoveNext()) return;
             var wait = routine.Current as WaitForSeconds;

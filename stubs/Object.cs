@@ -140,7 +140,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        public void StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); }
+        public void StartCoroutine(IEnumerator routine) { Engine.Step(this, routine); }
     }
 
     public class Transform : Component
