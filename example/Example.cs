@@ -18,7 +18,7 @@ public static class Example
 {
     public const float FrameTime = 1 / 30f;
     public static GameObject MasterPrefab, BossPrefab;
-    static GameObject bloodFx, cancelPrefab, deathPrefab, tipPrefab;
+    static GameObject bloodFx, deathFx, cancelPrefab, deathPrefab, tipPrefab;
     static readonly HashSet<GameObject> held = new HashSet<GameObject>();
     static bool quit;
 
@@ -50,6 +50,9 @@ public static class Example
     static void MakeAssets()
     {
         bloodFx = Make("BloodEffect");
+        bloodFx.tag = "effect";
+        deathFx = Make("DeathEffect");
+        deathFx.tag = "effect";
         cancelPrefab = Make("CancelCanvas");
         Add<CancelCanvas>(cancelPrefab);
         Add<Text>(cancelPrefab);
@@ -58,10 +61,10 @@ public static class Example
         tipPrefab = Make("TipCanvas");
         Add<TipCanvas>(tipPrefab, "tip", Label("Tip", tipPrefab));
         MasterPrefab = Enemy("Master", "master", 1);
-        Add<Master>(MasterPrefab, "damageBloodFbx", bloodFx, "deathBloodFbx", bloodFx, "hurt", Clip("hurt"), "attack", Clip("bite"));
+        Add<Master>(MasterPrefab, "damageBloodFbx", bloodFx, "deathBloodFbx", deathFx, "hurt", Clip("hurt"), "attack", Clip("bite"));
         BossPrefab = Enemy("Boss", "boss", 2);
         Add<Animator>(BossPrefab);
-        Add<Boss>(BossPrefab, "damageBloodFbx", bloodFx, "deathBloodFbx", bloodFx, "hurt", Clip("roar"), "attack", Clip("smash"));
+        Add<Boss>(BossPrefab, "damageBloodFbx", bloodFx, "deathBloodFbx", deathFx, "hurt", Clip("roar"), "attack", Clip("smash"));
     }
 
     static GameObject Enemy(string name, string tag, float scale)

@@ -95,7 +95,7 @@ public class Boss : MonoBehaviour
         }
         else
         {
-            GameObject fx = (GameObject)Instantiate(deathBloodFbx, vector3, this.transform.rotation);
+            GameObject fx = (GameObject)Instantiate(damageBloodFbx, vector3, this.transform.rotation);
             Destroy(fx, 1);
         }
 

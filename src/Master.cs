@@ -85,7 +85,7 @@ public class Master : MonoBehaviour
         }
         else
         {
-           GameObject fx = (GameObject)Instantiate(deathBloodFbx,vector3 , this.transform.rotation);
+           GameObject fx = (GameObject)Instantiate(damageBloodFbx,vector3 , this.transform.rotation);
             Destroy(fx, 1);
         }
 

@@ -151,8 +151,10 @@ public class GameTests
         Assert.Equal(4, Fire(4).Split("sound gun").Length - 1);
         Assert.Contains(master, Engine.Objects);
         Assert.NotNull(Example.Find("BloodEffect"));
+        Assert.Null(Example.Find("DeathEffect"));
         Fire(1);
         Assert.Equal(1, Data.score.value);
+        Assert.NotNull(Example.Find("DeathEffect"));
         Assert.DoesNotContain(master, Engine.Objects);
         Assert.Equal(masters, Master.masterNumber);
         Play("wait 1.1");
@@ -249,6 +251,8 @@ public class GameTests
         boss.GetComponent<Boss>().Damage(Vector3.zero, 4999);
         Play("wait 0.1");
         Assert.Equal(bosses + 1, Boss.masterNumber);
+        Assert.NotNull(Example.Find("BloodEffect"));
+        Assert.Null(Example.Find("DeathEffect"));
         boss.GetComponent<Boss>().Damage(Vector3.zero, 1);
         Play("wait 0.1");
         Assert.Equal(30, Data.score.value);
