@@ -39,18 +39,18 @@ public class Attack : MonoBehaviour
        if (isAttack)
         {
             //1.摄像机位置为源头，发出一条视线
-            Ray rayDirection = new Ray(Camera.main.transform.position, Camera.main.transform.forward);
+            Ray ray = new Ray(Camera.main.transform.position, Camera.main.transform.forward);
             // The shot sound plays whether or not anything is hit.
             mAudioSource.PlayOneShot(attacClip[attackWeapon]);
             RaycastHit hitResult;
             // Each weapon has its own range.
-            if (Physics.Raycast(rayDirection, out hitResult, attackDistance[attackWeapon]))
+            if (Physics.Raycast(ray, out hitResult, attackDistance[attackWeapon]))
             {
                 // Tags must be exactly "master" or "boss", and the matching component must sit on
                 // the hit transform's own object.
                 if (hitResult.transform.tag.Equals("master"))
                 {
-                    Master fang = hitResult.transform.GetComponent<Master>();
+                    Master master = hitResult.transform.GetComponent<Master>();
                     int damage=0;
                     if (attackWeapon==1)
                     {
@@ -66,11 +66,11 @@ public class Attack : MonoBehaviour
                     }
 
                     // The damage dealt is the attackDmage entry for the current weapon.
-                    fang.Damage(hitResult.point, attackDmage[attackWeapon]);
+                    master.Damage(hitResult.point, attackDmage[attackWeapon]);
                 }
                 if (hitResult.transform.tag.Equals("boss"))
                 {
-                    Boss fang = hitResult.transform.GetComponent<Boss>();
+                    Boss boss = hitResult.transform.GetComponent<Boss>();
                    
                     int damage = 1;
                     if (attackWeapon == 1)
@@ -86,7 +86,7 @@ public class Attack : MonoBehaviour
                         damage = GameControler.Instance.data.sniperDamage.value;
                     }
 
-                    fang.Damage(hitResult.point, attackDmage[attackWeapon]);
+                    boss.Damage(hitResult.point, attackDmage[attackWeapon]);
                 }
             }
         }
