@@ -10,7 +10,7 @@ public class Boss : MonoBehaviour
     /// Counts live bosses. Awake raises it and OnDestroy lowers it. The spawner reads
     /// Master.masterNumber, not this one.
     /// </summary>
-    public static int masterNumber = 0;
+    public static int bossNumber = 0;
     private int blood = 5000;
     public GameObject damageBloodFbx;
     public GameObject deathBloodFbx;
@@ -22,14 +22,14 @@ public class Boss : MonoBehaviour
     void Awake()
     {
         mNavMeshAgent = transform.GetComponent<UnityEngine.AI.NavMeshAgent>();
-        masterNumber++;
+        bossNumber++;
         mAudioSource = transform.GetComponent<AudioSource>();
         myAnimator = transform.GetComponent<Animator>();
     }
 
     void OnDestroy()
     {
-        masterNumber--;
+        bossNumber--;
     }
 
     void Update()

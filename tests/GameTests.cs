@@ -246,18 +246,18 @@ public class GameTests
     public void KillingABossScoresThirtyAndRemovesIt()
     {
         OpenGame();
-        int bosses = Boss.masterNumber;
+        int bosses = Boss.bossNumber;
         var boss = Spawn(Example.BossPrefab, 30);
         boss.GetComponent<Boss>().Damage(Vector3.zero, 4999);
         Play("wait 0.1");
-        Assert.Equal(bosses + 1, Boss.masterNumber);
+        Assert.Equal(bosses + 1, Boss.bossNumber);
         Assert.NotNull(Example.Find("BloodEffect"));
         Assert.Null(Example.Find("DeathEffect"));
         boss.GetComponent<Boss>().Damage(Vector3.zero, 1);
         Play("wait 0.1");
         Assert.Equal(30, Data.score.value);
         Assert.DoesNotContain(boss, Engine.Objects);
-        Assert.Equal(bosses, Boss.masterNumber);
+        Assert.Equal(bosses, Boss.bossNumber);
     }
 
     [Fact]
