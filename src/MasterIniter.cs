@@ -9,7 +9,7 @@ public class MasterIniter : MonoBehaviour
     [SerializeField]
     private GameObject boss;
     private float timer;
-    private float boosTimer;
+    private float bossTimer;
     [SerializeField]
     private float range = 150;
     private bool isGaming = true;
@@ -22,7 +22,7 @@ public class MasterIniter : MonoBehaviour
         }
         // Both timers start at zero, so one enemy and one boss spawn on the first frame.
         timer -= Time.deltaTime;
-        boosTimer -= Time.deltaTime;
+        bossTimer -= Time.deltaTime;
 
         if (timer <= 0)
         {
@@ -46,7 +46,7 @@ public class MasterIniter : MonoBehaviour
                 }
             }
         }
-        if (boosTimer < 0)
+        if (bossTimer < 0)
         {
             Vector3 origin = transform.position + new Vector3(Random.Range(-range, range), 50, Random.Range(-range, range));
             Ray ray = new Ray(origin, -transform.up);
@@ -58,7 +58,7 @@ public class MasterIniter : MonoBehaviour
                 {
                     // The boss interval is twenty times the enemy interval. With 10 enemies that
                     // is 20 × 2 = 40 seconds.
-                    boosTimer = 20*(1 + (Master.masterNumber*0.1f));
+                    bossTimer = 20*(1 + (Master.masterNumber*0.1f));
                     Instantiate(boss, hitInfo.point, this.transform.rotation);
                 }
             }
