@@ -9,8 +9,8 @@ public class Joystick : EventTrigger
     private float rectHalfTransformWidth;
     private float rectHalfTransformHeight;
 
-    private float delayX;
-    private float delayY;
+    private float offsetX;
+    private float offsetY;
 
 
     private Vector2 movement;
@@ -24,27 +24,27 @@ public class Joystick : EventTrigger
     public override void OnBeginDrag(PointerEventData eventData)
     {
         // Offsets restart at zero on each drag, so the knob is measured from its centre.
-        delayX = 0;
-        delayY = 0;
+        offsetX = 0;
+        offsetY = 0;
         GameControler.Instance.data.isMovement.value = true;
     }
     public override void OnDrag(PointerEventData eventData)
     {
-        delayX += eventData.delta.x;
-        delayY += eventData.delta.y;
+        offsetX += eventData.delta.x;
+        offsetY += eventData.delta.y;
         // Each axis is clamped to half the pad size, keeping its sign. With a width of 200, an
         // offset of -150 becomes -100.
-        if (Mathf.Abs(delayX) > rectHalfTransformWidth)
+        if (Mathf.Abs(offsetX) > rectHalfTransformWidth)
         {
-            delayX = rectHalfTransformWidth * delayX / Mathf.Abs(delayX);
+            offsetX = rectHalfTransformWidth * offsetX / Mathf.Abs(offsetX);
         }
-        if (Mathf.Abs(delayY) > rectHalfTransformHeight)
+        if (Mathf.Abs(offsetY) > rectHalfTransformHeight)
         {
-             delayY = rectHalfTransformHeight * delayY / Mathf.Abs(delayY);
+             offsetY = rectHalfTransformHeight * offsetY / Mathf.Abs(offsetY);
         }
 
-        movement.x = delayX;
-        movement.y = delayY;
+        movement.x = offsetX;
+        movement.y = offsetY;
         childRectTransform.anchoredPosition = movement;
 
         // Scales each axis to the range -1 to 1.
