@@ -10,7 +10,7 @@ public class Blood : MonoBehaviour
         bloodSlider = transform.GetComponent<Slider>();
     }
 
-    void HandleBlooder(int blood)
+    void HandleBlood(int blood)
     {
         // Shows raw health, so the slider's range must cover the starting value of 100.
         bloodSlider.value = blood;
@@ -18,11 +18,11 @@ public class Blood : MonoBehaviour
 
     void OnEnable()
     {
-        GameControler.Instance.data.blood.OnPropertyChanged += HandleBlooder;
+        GameControler.Instance.data.blood.OnPropertyChanged += HandleBlood;
     }
 
     void OnDisable()
     {
-        GameControler.Instance.data.blood.OnPropertyChanged -= HandleBlooder;
+        GameControler.Instance.data.blood.OnPropertyChanged -= HandleBlood;
     }
 }
