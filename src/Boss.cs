@@ -89,13 +89,13 @@ public class Boss : MonoBehaviour
             // A boss kill adds 30 score. A delay of 0 still destroys the object only after this
             // frame.
             GameControler.Instance.data.score.value += 30;
-            GameObject fx = (GameObject)Instantiate(deathBloodFbx, this.transform.position, this.transform.rotation);
+            GameObject fx = Instantiate(deathBloodFbx, this.transform.position, this.transform.rotation);
             Destroy(fx, 1);
             Destroy(this.gameObject, 0);
         }
         else
         {
-            GameObject fx = (GameObject)Instantiate(damageBloodFbx, vector3, this.transform.rotation);
+            GameObject fx = Instantiate(damageBloodFbx, vector3, this.transform.rotation);
             Destroy(fx, 1);
         }
 

@@ -80,12 +80,12 @@ public class Master : MonoBehaviour
             Destroy(this.gameObject, 0);
             // Destroy is deferred to the end of the frame, so reading transform after the call
             // still works.
-            GameObject fx = (GameObject)Instantiate(deathBloodFbx, this.transform.position, this.transform.rotation);
+            GameObject fx = Instantiate(deathBloodFbx, this.transform.position, this.transform.rotation);
             Destroy(fx, 1);
         }
         else
         {
-           GameObject fx = (GameObject)Instantiate(damageBloodFbx,vector3 , this.transform.rotation);
+           GameObject fx = Instantiate(damageBloodFbx,vector3 , this.transform.rotation);
             Destroy(fx, 1);
         }
 
