@@ -77,7 +77,7 @@ public class Boss : MonoBehaviour
             isAttack = false;
         }
     }
-    public void Damage(Vector3 vector3 ,int damage)
+    public void Damage(Vector3 hitPoint ,int damage)
     {
         if (!mAudioSource.isPlaying)
         {
@@ -95,7 +95,7 @@ public class Boss : MonoBehaviour
         }
         else
         {
-            GameObject fx = Instantiate(damageBloodFbx, vector3, this.transform.rotation);
+            GameObject fx = Instantiate(damageBloodFbx, hitPoint, this.transform.rotation);
             Destroy(fx, 1);
         }
 

@@ -66,7 +66,7 @@ public class Master : MonoBehaviour
             isAttack = false;
         }
     }
-    public void Damage(Vector3 vector3,int damage)
+    public void Damage(Vector3 hitPoint,int damage)
     {
         if(!mAudioSource.isPlaying)
         {
@@ -85,7 +85,7 @@ public class Master : MonoBehaviour
         }
         else
         {
-           GameObject fx = Instantiate(damageBloodFbx,vector3 , this.transform.rotation);
+           GameObject fx = Instantiate(damageBloodFbx,hitPoint , this.transform.rotation);
             Destroy(fx, 1);
         }
 
