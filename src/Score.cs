@@ -11,8 +11,7 @@ public class Score : MonoBehaviour
 
     void Awake()
     {
-        var go = this.transform;
-        scoreText = go.GetComponent<Text>();
+        scoreText = transform.GetComponent<Text>();
 
     }
 
