@@ -9,7 +9,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The jobs, played through the example's scenes and typed commands.</summary>
+/// <summary>The game, played through the example's scenes and typed commands.</summary>
 public class GameTests
 {
     static GameData Data { get { return GameControler.Instance.data; } }
@@ -111,7 +111,7 @@ public class GameTests
         Play("drag Joystick 0 300", "wait 1");
         Assert.Equal(new Vector2(0, 100), knob.anchoredPosition);
         Assert.True(animator.GetBool("Run"));
-        Assert.Equal(31 * 5 / 30f, player.transform.position.z, 3);
+        Assert.Equal(31 * 5 * Example.FrameTime, player.transform.position.z, 3);
         Assert.Equal(0, player.transform.position.y);
         Play("drag Joystick 300 -600");
         Assert.Equal(new Vector2(1, -0.5f), Data.movement.value);
